@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Level1to2 : MonoBehaviour
+{
+    public GameObject player;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Ending by click only counts once the player has passed z = 45.
+    /// </summary>
+    private void OnMouseDown()
+    {
+        if(player.transform.position.z > 45)
+        {
+            // Only the time is stored here, so finalAmount keeps whatever value it last had.
+            EndGame.finalTime1 = Timer.timer.ToString();
+            Debug.Log("hey");
+            SceneManager.LoadScene(2);
+            
+        }
+    }
+}
