@@ -24,8 +24,8 @@ public class Level1to2 : MonoBehaviour
     {
         if(player.transform.position.z > 45)
         {
-            // Only the time is stored here, so finalAmount keeps whatever value it last had.
             EndGame.finalTime1 = Timer.timer.ToString();
+            EndGame.finalAmount = player.GetComponent<PlayerDeath>().collects.ToString();
             Debug.Log("hey");
             SceneManager.LoadScene(2);
             
