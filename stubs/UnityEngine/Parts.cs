@@ -75,7 +75,7 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-            Console.WriteLine($"sound: {clip.name}");
+            PlayOneShot(clip, 1);
         }
 
         public void Pause() => isPlaying = false;
