@@ -55,9 +55,8 @@ public class PlayerDeath : MonoBehaviour
             
         }
 
-        // Concatenating with an empty string turns the numbers into display text.
-        lifeLeft.text = string.Empty + life;
-        collected.text = string.Empty + collects;
+        lifeLeft.text = life.ToString();
+        collected.text = collects.ToString();
     }
 
     //collision tags from unity wiki https://docs.unity3d.com/Manual/class-TagManager.html

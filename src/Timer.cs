@@ -42,11 +42,10 @@ public class Timer : MonoBehaviour
        
 
         // Splits seconds into minutes and seconds, e.g. 125.7 s becomes 2 and 5, shown as "2:05".
-        int intTime = Mathf.FloorToInt(timer / 60f);
-        int intTime2 = Mathf.FloorToInt(timer - intTime*60);
-        string timerOfGame = string.Format("{0:0}:{1:00}", intTime, intTime2 );
+        int minutes = Mathf.FloorToInt(timer / 60f);
+        int seconds = Mathf.FloorToInt(timer - minutes*60);
 
-        clock.text = timerOfGame;
+        clock.text = string.Format("{0:0}:{1:00}", minutes, seconds);
         
         
     }
